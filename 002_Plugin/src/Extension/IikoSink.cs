@@ -1,0 +1,36 @@
+using Resto.Front.Api;
+using Serilog;
+using Serilog.Configuration;
+using Serilog.Core;
+using Serilog.Events;
+
+namespace Plugin.Extension
+{
+    public static class IikoSinkExtensions
+    {
+        public static LoggerConfiguration IikoSink(this LoggerSinkConfiguration writeTo)
+        {
+            return writeTo.Sink(new IikoSink());
+        }
+    }
+
+    public sealed class IikoSink : ILogEventSink
+    {
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage();
+            if (logEvent.Level >= LogEventLevel.Error)
+            {
+                PluginContext.Log.Error(message, logEvent.Exception);
+            }
+            else if (logEvent.Level == LogEventLevel.Warning)
+            {
+                PluginContext.Log.Warn(message);
+            }
+            else
+            {
+                PluginContext.Log.Info(message);
+            }
+        }
+    }
+}
