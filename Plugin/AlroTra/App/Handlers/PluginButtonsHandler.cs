@@ -20,13 +20,13 @@ public sealed class PluginButtonsHandler : IDisposable
         };
     }
 
-    private void OpenMenuAppConfigurator((IViewManager viewManager, IReceiptPrinter receiptPrinter) _)
+    private void OpenMenuAppConfigurator((IViewManager viewManager, IReceiptPrinter receiptPrinter) args)
     {
         // Errors are logged instead of escaping the button callback.
         try
         {
             // Only the view manager from the callback tuple is used.
-            PluginContext.ViewSession.ShowView(() => MenuAppConfiguratorView.Generator(_.viewManager));
+            PluginContext.ViewSession.ShowView(() => MenuAppConfiguratorView.Generator(args.viewManager));
         }
         catch (Exception e)
         {
